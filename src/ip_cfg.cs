@@ -36,12 +36,15 @@ namespace ip_cfg
                                 newIP = objMO.GetMethodParameters("EnableStatic");
           
                                 newIP["IPAddress"] = new string[] { new_ip };
-                                // The adapter's current mask array is passed unchanged, so only
+                                // The first address's mask is passed with the new address, so only
                                 // the address changes; EnableStatic pairs masks with addresses by
                                 // position.
-                                newIP["SubnetMask"] = objMO["IPSubnet"];
+                                newIP["SubnetMask"] = new string[] { ((string[])objMO["IPSubnet"])[0] };
 
-                                objMO.InvokeMethod("EnableStatic", newIP, null);
+                                uint result = (uint)objMO.InvokeMethod("EnableStatic", newIP, null)["ReturnValue"];
+                                // 1 is success with a reboot.
+                                if (result > 1)
+                                    throw new Exception("EnableStatic returned " + result);
                                 Console.WriteLine("Changed!!!");
 
                             }

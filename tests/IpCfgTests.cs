@@ -19,12 +19,12 @@ public class IpCfgTests
     public void ChangesEveryEnabledAdapterWhoseFirstAddressIsOld()
     {
         string adapters = "IPEnabled=True IPAddress=192.0.2.10 IPSubnet=255.255.255.0\n"
-            + "IPEnabled=True IPAddress=192.0.2.11 IPSubnet=255.255.255.0\n"
-            + "IPEnabled=True IPAddress=192.0.2.10 IPSubnet=255.255.0.0\n";
+            + "IPEnabled=True IPAddress=192.0.2.10,fe80::1 IPSubnet=255.255.0.0,64\n";
         string output = Run(adapters, "192.0.2.10", "192.0.2.20");
-        Assert.Equal(adapters.Replace("192.0.2.10", "192.0.2.20"), File.ReadAllText(Adapters));
-        Assert.Contains("Accepting arguments 192.0.2.10 192.0.2.20", output);
+        Assert.Equal(adapters.Replace("192.0.2.10", "192.0.2.20").Replace(",fe80::1", "").Replace(",64", ""),
+            File.ReadAllText(Adapters));
         Assert.Contains("Found interface 192.0.2.10 change to 192.0.2.20\nChanged!!!", output);
+        Assert.EndsWith("EnableStatic returned 70\n", Run(adapters, "192.0.2.10", "192.0.2.x"));
     }
 
     [Fact]

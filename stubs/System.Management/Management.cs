@@ -12,7 +12,7 @@ namespace System.Management
 
         public object this[string name]
         {
-            get { object value; Properties.TryGetValue(name, out value); return value; }
+            get { Properties.TryGetValue(name, out object value); return value; }
             set { Properties[name] = value; }
         }
     }
@@ -26,21 +26,22 @@ namespace System.Management
             return new ManagementBaseObject();
         }
 
-        public object InvokeMethod(string method, ManagementBaseObject parameters, object options)
+        public ManagementBaseObject InvokeMethod(string method, ManagementBaseObject parameters, object options)
         {
-            if (method == "EnableStatic")
+            string[] addresses = (string[])parameters["IPAddress"], masks = (string[])parameters["SubnetMask"];
+            uint code = !addresses.All(a => Net.IPAddress.TryParse(a, out _)) ? 70u
+                : masks.Length != addresses.Length ? 66u : 0u;
+            if (code == 0)
             {
-                this["IPAddress"] = parameters["IPAddress"];
-                this["IPSubnet"] = parameters["SubnetMask"];
+                this["IPAddress"] = addresses;
+                this["IPSubnet"] = masks;
                 Class.Save();
             }
-            return null;
+            return new ManagementBaseObject { ["ReturnValue"] = code };
         }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject>
-    {
-    }
+    public class ManagementObjectCollection : List<ManagementObject> { }
 
     public class ManagementClass
     {
@@ -61,8 +62,7 @@ namespace System.Management
                 foreach (string property in line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     string[] pair = property.Split(new[] { '=' }, 2);
-                    bool flag;
-                    instance[pair[0]] = bool.TryParse(pair[1], out flag) ? (object)flag : pair[1].Split(',');
+                    instance[pair[0]] = bool.TryParse(pair[1], out bool flag) ? (object)flag : pair[1].Split(',');
                 }
                 instances.Add(instance);
             }
@@ -72,7 +72,6 @@ namespace System.Management
         internal void Save()
         {
             File.WriteAllLines(path, instances.Select(instance => string.Join(" ", instance.Properties
-                .Where(p => p.Value != null)
                 .Select(p => p.Key + "=" + (p.Value is string[] ? string.Join(",", (string[])p.Value) : p.Value)))));
         }
     }
