@@ -32,8 +32,7 @@ namespace ip_cfg
 
                             try
                             {
-                                ManagementBaseObject newIP = null;
-                                newIP = objMO.GetMethodParameters("EnableStatic");
+                                ManagementBaseObject newIP = objMO.GetMethodParameters("EnableStatic");
           
                                 newIP["IPAddress"] = new string[] { new_ip };
                                 // The first address's mask is passed with the new address, so only
